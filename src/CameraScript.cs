@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CameraScript : MonoBehaviour {
+
+    public bool playerDead;
+}
