@@ -20,6 +20,10 @@ public class IsRewardAds : MonoBehaviour {
         GameObject thePlayer = GameObject.FindWithTag("Player");
         thePlayerScript = thePlayer.GetComponent<ThePlayerScript>();
 
+        RewardBasedVideoAd.Instance.OnAdRewarded += HandleRewardBasedVideoRewarded;
+        RewardBasedVideoAd.Instance.OnAdClosed += HandleRewardBasedVideoClosed;
+        RewardBasedVideoAd.Instance.OnAdFailedToLoad += HandleRewardBaseVideoFailedToLoad;
+
         RewardRequest(); 
         
 	}
@@ -30,11 +34,6 @@ public class IsRewardAds : MonoBehaviour {
 
         string rewardBaseAdsID = "YOUR_REWARDED_AD_UNIT_ID";
         string rewardBaseAdsAppID = rewardBaseAdsID;
-
-        // Each call adds handlers again on the shared singleton, and Closed calls this method, so
-        // handlers pile up and a reward can revive more than once.
-        rewardBaseVideoAd.OnAdRewarded += HandleRewardBasedVideoRewarded;
-        rewardBaseVideoAd.OnAdClosed += HandleRewardBasedVideoClosed;
 
         AdRequest request = new AdRequest.Builder().Build();
 
