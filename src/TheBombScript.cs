@@ -103,8 +103,7 @@ public class TheBombScript : MonoBehaviour {
         // speedSound is read each cycle, so beeps speed up as it shrinks.
         yield return new WaitForSeconds(speedSound);
 
-        // A cycle that starts while paused ends the loop, and ticking does not resume after the
-        // pause.
+        // A cycle that comes while paused skips its beep, and the loop goes on.
         if (gameManager.isPaused == false)
         {
             GetComponent<AudioSource>().Play();
@@ -113,9 +112,9 @@ public class TheBombScript : MonoBehaviour {
                 Instantiate(explosionEffect, transform.position, transform.rotation);
                 Destroy(gameObject);
             }
-            // Recurses through a nested coroutine to loop the beep until the bomb explodes.
-            yield return Calculator();
         }
+        // Recurses through a nested coroutine to loop the beep until the bomb explodes.
+        yield return Calculator();
     }
   
 }
