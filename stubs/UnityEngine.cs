@@ -629,12 +629,10 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool isPlaying;
-        public int plays;
 
         public void Play()
         {
             isPlaying = true;
-            plays++;
         }
 
         public void Pause()
