@@ -110,7 +110,7 @@ public class GameManager : MonoBehaviour {
         // An open introduce panel counts as paused for other scripts, although time scale follows
         // only the toggle.
         if(!introduce.activeInHierarchy){
-            isPaused = false;
+            isPaused = tog.isOn;
         }else{
             isPaused = true;   
         }
@@ -365,6 +365,7 @@ public class GameManager : MonoBehaviour {
 
         mainScore = 0;
         PlayerPrefs.SetInt("mainScore", mainScore);
+        mainScoreText.text = "SCORE :" + mainScore;
     }
 
     public void OpenIntroduce()

@@ -111,6 +111,7 @@ public class AfterDeathTests : GameTest
         gm.ResetLevel();
         Engine.RunFrames(1);
         Assert.Equal("Wave 0", gm.levelText.text);
+        Assert.Equal("SCORE :0", gm.mainScoreText.text);
         Assert.Equal(0, PlayerPrefs.GetInt("mainLevel", -1));
         Assert.Equal(0, PlayerPrefs.GetInt("mainScore", -1));
         Assert.Equal(50, gm.highScore);

@@ -38,9 +38,14 @@ public class SessionTests : GameTest
         gm.tog.isOn = true;
         Engine.RunFrames(1);
         Vector3 frozen = boss.position;
+        Vector3 ship = player.transform.position;
         float dropTimer = scene.dropper.dropTimer;
+        scene.pad.OnDrag(new PointerEventData { position = new Vector2(250f, 150f) });
+        scene.fireButton.OnPointerDown(new PointerEventData());
         Engine.RunSeconds(3f);
         Assert.Equal(frozen, boss.position);
+        Assert.Equal(ship, player.transform.position);
+        Assert.Equal(0, Count("Bullet"));
         Assert.Equal(dropTimer, scene.dropper.dropTimer);
         Assert.True(gm.pauseMenu.activeInHierarchy);
         Assert.False(music.isPlaying);
@@ -48,6 +53,8 @@ public class SessionTests : GameTest
         gm.Resume();
         Engine.RunSeconds(0.5f);
         Assert.NotEqual(frozen, boss.position);
+        Assert.True(player.transform.position.x > ship.x);
+        Assert.True(Count("Bullet") > 0);
         Assert.True(scene.dropper.dropTimer < dropTimer);
         Assert.False(gm.pauseMenu.activeInHierarchy);
         Assert.True(music.isPlaying);
