@@ -17,6 +17,7 @@ public class GameScene
     public IsRewardAds rewardAds;
     public TheBenefitDropper dropper;
     public GameObject warner;
+    public Text tips;
     /// <summary>The panels and buttons whose showing the screen prints, each named after its field.</summary>
     public GameObject[] panels;
     public GameObject meteor, bomb;
@@ -280,7 +281,8 @@ public class GameScene
         }
 
         Make("Background", 0f, 0f, null, typeof(Renderer)).AddComponent<TheBackgroundScript>().offsetSpeed = 0.1f;
-        Ui("tips", canvas, typeof(Text)).AddComponent<TipsText>().textString = new[] { "Hold the fire button to shoot", "Drag the pad to steer", "A missile homes on the boss", "Potions heal, shield and enrage" };
+        scene.tips = Ui("tips", canvas, typeof(Text)).GetComponent<Text>();
+        scene.tips.gameObject.AddComponent<TipsText>().textString = new[] { "Hold the fire button to shoot", "Drag the pad to steer", "A missile homes on the boss", "Potions heal, shield and enrage" };
 
         scene.potions = new[] { Potion("PotionHealth"), Potion("PotionProtector"), Potion("PotionRage") };
         scene.dropper = Make("BenefitDropper", 0f, 6f, null).AddComponent<TheBenefitDropper>();

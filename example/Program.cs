@@ -24,6 +24,12 @@ public static class Program
                 continue;
             }
             Console.WriteLine("> " + line.Trim());
+            string expected = Expected(words);
+            if (expected != null)
+            {
+                Console.WriteLine("expected: " + expected);
+                continue;
+            }
             switch (words[0])
             {
                 case "run": Engine.RunSeconds(float.Parse(words[1], CultureInfo.InvariantCulture)); Print(scene); continue;
@@ -62,6 +68,18 @@ public static class Program
         }
     }
 
+    /// <summary>What a run, move or keys line lacks to be read, or null when it reads.</summary>
+    static string Expected(string[] words)
+    {
+        switch (words[0])
+        {
+            case "run": return words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out _) ? null : "run S, S seconds";
+            case "move": return words.Length == 3 && words.Skip(1).All(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out _)) ? null : "move X Y, each a number from -1 to 1";
+            case "keys": return words.Length > 1 && words.Skip(1).All(k => Enum.GetNames<KeyCode>().Contains(k, StringComparer.OrdinalIgnoreCase)) ? null : "keys K ..., each K one of " + string.Join(" ", Enum.GetNames<KeyCode>());
+            default: return null;
+        }
+    }
+
     static float Axis(string word)
     {
         return Math.Clamp(float.Parse(word, CultureInfo.InvariantCulture), -1f, 1f);
@@ -74,8 +92,9 @@ public static class Program
         GameManager gm = scene.gameManager;
         ThePlayerScript player = scene.player;
         Console.WriteLine("  " + gm.mainScoreText.text + " | " + gm.highScoreText.text + " | " + gm.levelText.text + " | HP " + player.TheHPText.text);
+        Console.WriteLine("  tip: " + scene.tips.text);
         Console.WriteLine("  showing: " + string.Join(", ", scene.panels.Where(p => p.activeInHierarchy).Select(p => p.name)));
-        Console.WriteLine("  ship: " + player.transform.position + (player.isDead ? " dead" : " alive"));
+        Console.WriteLine("  ship: " + player.transform.position + (player.isDead ? " dead" : " alive") + (player.protector.activeInHierarchy ? ", shield" : ""));
         var board = Engine.Scene.Where(o => !fixtures.Contains(o.tag)).GroupBy(o => o.tag).Select(g => g.Key + " " + g.Count());
         Console.WriteLine("  board: " + string.Join(", ", board));
         AudioSource music = gm.GetComponent<AudioSource>();
