@@ -334,7 +334,7 @@ public class GameManager : MonoBehaviour {
 
     public void Countor(){
         GameObject[] monstine = GameObject.FindGameObjectsWithTag("Monster");
-        for (int i = 0; i <= monstine.Length; i++){
+        for (int i = 0; i < monstine.Length; i++){
             Debug.Log("Monster : " + i);
         }
     }

@@ -96,7 +96,7 @@ public sealed class TheEnemyScript : MonoBehaviour
         healthPoint = maxHealthPoint;
         isDead = false;
 
-        int forleftToRight = Random.Range(0, 2);
+        int forleftToRight = Random.Range(1, 3);
 
         if (forleftToRight == 1)
         {
@@ -136,9 +136,12 @@ public sealed class TheEnemyScript : MonoBehaviour
             if(deadTimer <= -0.5)
             {
                 gameManager.Score(deadScore);
-                // The sound plays on a child of this object, which is destroyed in the same frame.
+                // The sound plays on a child of this object, which is let go so that it lives
+                // until the clip has played.
                 audioSource.clip = audClip[1];
                 audioSource.Play();
+                audioSource.transform.parent = null;
+                Destroy(audioSource.gameObject, audClip[1].length);
 
                 Instantiate(deadEffect, transform.position, transform.rotation);
 
@@ -315,7 +318,7 @@ public sealed class TheEnemyScript : MonoBehaviour
                 if (bodyAttackTimer >= 0)
                 {
                     bodyAttChangeActiveTime -= Time.deltaTime;
-                    if(bodyAttChangeActiveTime <= 0)
+                    if(bodyAttChangeActiveTime <= 0 && bodyAttackAnim != null)
                     {
                         bodyAttackAnim.SetActive(false);
                     }
@@ -325,7 +328,7 @@ public sealed class TheEnemyScript : MonoBehaviour
 
                 // The body sprite is hidden while the attack animation object is active, so the
                 // animation replaces the body.
-                if (!bodyAttackAnim.activeInHierarchy)
+                if (bodyAttackAnim == null || !bodyAttackAnim.activeInHierarchy)
                 {
                     GetComponent<SpriteRenderer>().enabled = true;
                 }
@@ -357,7 +360,7 @@ public sealed class TheEnemyScript : MonoBehaviour
 
             healthPoint -= damage[0];
 
-            gameManager.Score(hitScore);
+            if (isDead == false) gameManager.Score(hitScore);
 
             if (healthPoint <= 0)
             {
@@ -394,7 +397,7 @@ public sealed class TheEnemyScript : MonoBehaviour
 
             healthPoint -= damage[1];
 
-            gameManager.Score(hitScore);
+            if (isDead == false) gameManager.Score(hitScore);
 
             if (healthPoint <= 0)
             {
@@ -427,7 +430,7 @@ public sealed class TheEnemyScript : MonoBehaviour
             audioSource.Play();
             healthPoint -= damage[2];
 
-            gameManager.Score(hitScore);
+            if (isDead == false) gameManager.Score(hitScore);
 
             if (healthPoint <= 0)
             {
@@ -460,7 +463,7 @@ public sealed class TheEnemyScript : MonoBehaviour
             audioSource.Play();
             healthPoint -= damage[3];
 
-            gameManager.Score(hitScore);
+            if (isDead == false) gameManager.Score(hitScore);
 
             if (healthPoint <= 0)
             {
@@ -493,7 +496,7 @@ public sealed class TheEnemyScript : MonoBehaviour
             audioSource.Play();
             healthPoint -= damage[4];
 
-            gameManager.Score(hitScore);
+            if (isDead == false) gameManager.Score(hitScore);
 
             if (healthPoint <= 0)
             {
@@ -526,7 +529,7 @@ public sealed class TheEnemyScript : MonoBehaviour
             audioSource.Play();
             healthPoint -= 25;
 
-            gameManager.Score(hitScore);
+            if (isDead == false) gameManager.Score(hitScore);
 
             if (healthPoint <= 0)
             {

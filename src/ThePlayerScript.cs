@@ -131,7 +131,7 @@ public sealed class ThePlayerScript : MonoBehaviour
     {
         //ฉากหลังเลือด
         healthBar.value = healthPoint;
-        TheHPText.text = maxHealthPoint + "/" + healthPoint;
+        TheHPText.text = healthPoint + "/" + maxHealthPoint;
         healthBar.maxValue = maxHealthPoint;
 
         // While health stays at or below 0, this block runs every frame and saves health and score
@@ -328,7 +328,7 @@ public sealed class ThePlayerScript : MonoBehaviour
     public void Missile()
     {
         // Firing restarts the shared cooldown and spawns the missile at the ship.
-        if (missileCooldownTimer <= 0 && gameManager.isPaused == false)
+        if (missileCooldownTimer <= 0 && isDead == false && gameManager.isPaused == false)
         {
             missileCooldownTimer = missileCooldownDuration;
             Instantiate(theMissile, transform.position, transform.rotation);

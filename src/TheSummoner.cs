@@ -49,7 +49,7 @@ public class TheSummoner : MonoBehaviour
         {
             // Integer Random.Range excludes the upper bound, so x is a whole number from -3 to 2.
             randomX = Random.Range(-3,3);
-            vec3 = new Vector3(randomX, transform.position.y, transform.position.z);
+            vec3 = new Vector3(randomX, transform.position.y + y, transform.position.z);
         }
 
 

@@ -51,6 +51,16 @@ public class BoardTests : GameTest
     }
 
     [Fact]
+    public void WavesAtARandomXComeAtTheSummonersHeightToo()
+    {
+        Play();
+        scene.summoner.doRandomX = true;
+        scene.summoner.y = 1.5f;
+        Engine.RunSeconds(1f);
+        Assert.Equal(1.5f, GameObject.FindWithTag("Boss").transform.parent.position.y);
+    }
+
+    [Fact]
     public void HitsAndTheKillOfAnEnemyAddToTheScore()
     {
         PlayOneWave();
@@ -82,6 +92,8 @@ public class BoardTests : GameTest
     {
         PlayOneWave();
         Animator attack = GameObject.FindGameObjectsWithTag("Monster")[1].GetComponent<Animator>();
+        // The ship stands aside, out of the way of the shots.
+        player.transform.position = new Vector3(3f, player.transform.position.y, 0f);
         Engine.RunSeconds(1.9f);
         Assert.Equal(0, Count("EnemyBullet"));
         Engine.RunSeconds(0.2f);
@@ -131,6 +143,20 @@ public class BoardTests : GameTest
         gm.CloseIntroduce();
         Engine.RunSeconds(15f);
         Assert.DoesNotContain(bomb, Engine.Scene);
+    }
+
+    [Fact]
+    public void BodyAttackWithoutItsAnimationObjectLeavesTheRestOfTheEnemyRunning()
+    {
+        PlayOneWave();
+        TheEnemyScript monster = GameObject.FindWithTag("Monster").GetComponent<TheEnemyScript>();
+        monster.isBodyAttack = true;
+        monster.bodyAttChangeActiveReTime = 0.5f;
+        Engine.RunSeconds(1f);
+        Assert.True(monster.GetComponent<SpriteRenderer>().enabled);
+        Engine.Press(KeyCode.Q, KeyCode.E);
+        Engine.RunSeconds(0.5f);
+        Assert.DoesNotContain(monster.gameObject, Engine.Scene);
     }
 
     [Fact]

@@ -77,7 +77,7 @@ public class ShipTests : GameTest
         Spawn(scene.meteor, 0f, -2.7f);
         Engine.RunFrames(2);
         Assert.Equal(60f, player.healthPoint);
-        Assert.Equal("100/60", player.TheHPText.text);
+        Assert.Equal("60/100", player.TheHPText.text);
         Assert.Equal(60f, player.healthBar.value);
         Assert.Equal(2, Handheld.vibrations);
     }
