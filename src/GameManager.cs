@@ -68,7 +68,7 @@ public class GameManager : MonoBehaviour {
         thePlayerScript = thePlayer.GetComponent<ThePlayerScript>();
 
         mainScore = PlayerPrefs.GetInt("mainScore", mainScore);
-        mainScoreText.text = mainScoreText.text = "SCORE :" + mainScore;
+        mainScoreText.text = "SCORE :" + mainScore;
 
         highScore = PlayerPrefs.GetInt("highScore", highScore);
         highScoreText.text = "HIGH SCORE :" + highScore;

@@ -17,7 +17,6 @@ public class IsBannerAds : MonoBehaviour {
     {
 
         string bannerID = "YOUR_BANNER_AD_UNIT_ID";
-        string bannerAppID = bannerID;
 
         AdSize bannerSize = new AdSize(350, 150);
         bannerView = new BannerView(

@@ -24,7 +24,6 @@ public class IsInterstitialAds : MonoBehaviour {
 
     void RequestInterstitialAds(){
         string interstitialAdsID = "YOUR_INTERSTITIAL_AD_UNIT_ID";
-        string interstitialAppID = interstitialAdsID;
         interstitialAds = new InterstitialAd(interstitialAdsID);
         AdRequest request = new AdRequest.Builder().Build();
         interstitialAds.LoadAd(request);

@@ -33,7 +33,6 @@ public class IsRewardAds : MonoBehaviour {
         rewardBaseVideoAd = RewardBasedVideoAd.Instance;
 
         string rewardBaseAdsID = "YOUR_REWARDED_AD_UNIT_ID";
-        string rewardBaseAdsAppID = rewardBaseAdsID;
 
         AdRequest request = new AdRequest.Builder().Build();
 

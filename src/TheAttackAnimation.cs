@@ -4,7 +4,6 @@ public class TheAttackAnimation : MonoBehaviour {
     TheEnemyShooter theEnemyShooter;
 
     Animator anim;
-    float animTimer;
     public string animClip;
 
 	// Use this for initialization

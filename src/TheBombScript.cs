@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class TheBombScript : MonoBehaviour {
@@ -14,7 +13,6 @@ public class TheBombScript : MonoBehaviour {
 
     public string[] triggerNamesTag;
     public GameObject explosionEffect;
-    float floatSpeed;
     public float randomFS, minFS, maxFS;
     float triggerSoundSpeed = 1f;
 	// Use this for initialization

@@ -40,10 +40,6 @@ public class TheBulletScript : MonoBehaviour
         {
             speedX = -speedX;
         }
-        if (randomX == 2)
-        {
-            speedX = speedX;
-        }
 
         
     }

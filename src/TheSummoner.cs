@@ -65,8 +65,7 @@ public class TheSummoner : MonoBehaviour
                 // index.
                 if(gameManager.mainLevel >= maxLevel)
                 {
-                    string dem = "Congratulation! You are Cleared All Wave!";
-                    Debug.Log(dem);
+                    Debug.Log("Congratulation! You are Cleared All Wave!");
                     gameManager.mainLevel = 0;
                     gameManager.Level(0);
                 }

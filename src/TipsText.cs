@@ -5,7 +5,6 @@ using UnityEngine.UI;
 public sealed class TipsText : MonoBehaviour {
     private Text thisText;
     public string[] textString;
-    private float updateText;
 
     // Use this for initialization
     void Start() {
