@@ -9,7 +9,7 @@ public class GameManager : MonoBehaviour {
     public TheSummoner theSummoner;
     AudioSource audSource;
     public AudioClip[] audClip;
-    int audsClip;
+    int clipIndex;
     public int maxClip;
     float clipTimer;
 
@@ -77,8 +77,8 @@ public class GameManager : MonoBehaviour {
         Image_Start.SetActive(true);
 
         audSource = GetComponent<AudioSource>();
-        audsClip = Random.Range(0, maxClip);
-        audSource.clip = audClip[audsClip];
+        clipIndex = Random.Range(0, maxClip);
+        audSource.clip = audClip[clipIndex];
         audSource.Play();
 
 	}
@@ -125,9 +125,9 @@ public class GameManager : MonoBehaviour {
             clipTimer += Time.deltaTime;
             // A new random track is picked every 15 seconds of unpaused play.
             if(clipTimer >= 15f){
-                audsClip = Random.Range(0, maxClip);
+                clipIndex = Random.Range(0, maxClip);
                 clipTimer = 0f;
-                audSource.clip = audClip[audsClip];
+                audSource.clip = audClip[clipIndex];
                 audSource.Play();
             }
         }
@@ -199,7 +199,7 @@ public class GameManager : MonoBehaviour {
     {
         // Brings the player back to full health, one chance and a fresh protector, and saves these
         // so they survive a restart.
-        thePlayerScript.ConnectionTextor();
+        thePlayerScript.CheckConnection();
         
         AudioSource audSource = transform.GetChild(0).GetComponent<AudioSource>();
         audSource.Play();
@@ -332,9 +332,9 @@ public class GameManager : MonoBehaviour {
         Application.Quit();
     }
 
-    public void Countor(){
-        GameObject[] monstine = GameObject.FindGameObjectsWithTag("Monster");
-        for (int i = 0; i < monstine.Length; i++){
+    public void CountMonsters(){
+        GameObject[] monsters = GameObject.FindGameObjectsWithTag("Monster");
+        for (int i = 0; i < monsters.Length; i++){
             Debug.Log("Monster : " + i);
         }
     }

@@ -4,7 +4,7 @@ public class ObjectRotator : MonoBehaviour {
 
     GameObject thisObject;
     public float rotSpeed;
-    float ro;
+    float rot;
     
 	// Use this for initialization
 	void Start () {
@@ -15,9 +15,9 @@ public class ObjectRotator : MonoBehaviour {
 	void Update () {
 
         // The angle accumulates in degrees, e.g. rotSpeed 90 turns a quarter each second.
-        ro += Time.deltaTime * rotSpeed;
+        rot += Time.deltaTime * rotSpeed;
         thisObject.transform.rotation = 
-            Quaternion.Euler(0f, 0f, ro);
+            Quaternion.Euler(0f, 0f, rot);
 		
 	}
 }

@@ -27,7 +27,7 @@ public class TheBombScript : MonoBehaviour {
         // Upward drift per frame, not per second, so speed depends on frame rate.
         randomFS = Random.Range(minFS, maxFS);
 
-        StartCoroutine(Calculator());
+        StartCoroutine(Countdown());
 	}
 
     void OnTriggerEnter2D(Collider2D collision)
@@ -97,7 +97,7 @@ public class TheBombScript : MonoBehaviour {
       
 	}
 
-    IEnumerator Calculator(){
+    IEnumerator Countdown(){
         // speedSound is read each cycle, so beeps speed up as it shrinks.
         yield return new WaitForSeconds(speedSound);
 
@@ -112,7 +112,7 @@ public class TheBombScript : MonoBehaviour {
             }
         }
         // Recurses through a nested coroutine to loop the beep until the bomb explodes.
-        yield return Calculator();
+        yield return Countdown();
     }
   
 }

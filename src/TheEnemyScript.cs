@@ -81,8 +81,8 @@ public sealed class TheEnemyScript : MonoBehaviour
     {
         GameObject gameObjectManager = GameObject.FindWithTag("GameController");
         gameManager = gameObjectManager.GetComponent<GameManager>();
-        // Registers this enemy with the game manager once, when it spawns.
-        gameManager.Countor();
+        // Logs the monsters on the board once, when this one spawns.
+        gameManager.CountMonsters();
 
         GameObject playerGameObject = GameObject.FindWithTag("Player");
         thePlayerScript = playerGameObject.GetComponent<ThePlayerScript>();

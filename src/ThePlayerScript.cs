@@ -72,7 +72,7 @@ public sealed class ThePlayerScript : MonoBehaviour
     {
         // This must run before maxHealthPoint is used below. It sets maxHealthPoint and the fire
         // interval from network reachability.
-        ConnectionTextor();
+        CheckConnection();
 
         // เปิด แพทานว่า ยังไม่ตาย
         isDead = false; //แพทานว่า ยังไม่ตาย
@@ -80,8 +80,8 @@ public sealed class ThePlayerScript : MonoBehaviour
         // รับค่าโอกาสชุบชีวิต
         chance = PlayerPrefs.GetInt("chance", chance);
 
-        GameObject a = GameObject.FindWithTag("GameController");
-        gameManager = a.GetComponent<GameManager>();
+        GameObject gameMainController = GameObject.FindWithTag("GameController");
+        gameManager = gameMainController.GetComponent<GameManager>();
 
         // The run counter goes up and is saved on every Start; the intro shows on the first three
         // runs only.
@@ -601,7 +601,7 @@ public sealed class ThePlayerScript : MonoBehaviour
     /// Any reachable network selects the connected stats; no network selects the old ones. Both the
     /// current and the restore fire intervals are set, so rage ending keeps the chosen value.
     /// </summary>
-    public void ConnectionTextor()
+    public void CheckConnection()
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {

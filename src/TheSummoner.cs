@@ -20,11 +20,11 @@ public class TheSummoner : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        GameObject a = GameObject.FindWithTag("GameController");
-        gameManager = a.GetComponent<GameManager>();
+        GameObject gameMainController = GameObject.FindWithTag("GameController");
+        gameManager = gameMainController.GetComponent<GameManager>();
 
-        GameObject b = GameObject.FindWithTag("Player");
-        thePlayerScript = b.GetComponent<ThePlayerScript>();
+        GameObject thePlayer = GameObject.FindWithTag("Player");
+        thePlayerScript = thePlayer.GetComponent<ThePlayerScript>();
 
         // Fixed spawn point, used when doRandomX is off.
         vec3 = new Vector3(transform.position.x, transform.position.y + y, transform.position.z);
@@ -40,7 +40,7 @@ public class TheSummoner : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
         //finding Boss
-        GameObject BossVoid = GameObject.FindWithTag("Boss");
+        GameObject boss = GameObject.FindWithTag("Boss");
 
 
 
@@ -56,7 +56,7 @@ public class TheSummoner : MonoBehaviour
         //ping Boss
         if (gameManager.isPaused == false 
             && thePlayerScript.isDead == false
-            && BossVoid == null)
+            && boss == null)
         {
             sumTimer -= Time.deltaTime;
             if(sumTimer <= 0)

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class TheWarningScript : MonoBehaviour {
-    private AudioSource audSoruce;
+    private AudioSource audSource;
     public float warnDuration;
     private float time;
 
@@ -11,10 +11,10 @@ public class TheWarningScript : MonoBehaviour {
     void OnEnable ()
     {
       
-       audSoruce = GetComponent<AudioSource>();
-        if(audSoruce != null)
+       audSource = GetComponent<AudioSource>();
+        if(audSource != null)
         {
-            audSoruce.Play();
+            audSource.Play();
         }
     }
 
